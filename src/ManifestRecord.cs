@@ -85,16 +85,14 @@ namespace ManifestRecordParsers {
         }
 
         /// <summary>
-        /// The lower bound is exclusive and the upper bound inclusive, so 0x80000000 itself is
-        /// rejected and 0xB0000000 is accepted.
+        /// The range is half-open, from 0x80000000 up to but not including the diagnostic start.
         /// </summary>
         public static bool IsPnfMemoryAddress(uint address) {
-            return address > LOG_START_ADDRESS_PNF_WITH_FINALLOG && address <= LOG_DIAGNOSTIC_START_ADDRESS;
+            return address >= LOG_START_ADDRESS_PNF_WITH_FINALLOG && address < LOG_DIAGNOSTIC_START_ADDRESS;
         }
 
         /// <summary>
         /// The range is half-open, from 0xB0000000 up to but not including the Petrel log start.
-        /// 0xB0000000 therefore counts as both PNF and diagnostic.
         /// </summary>
         public static bool IsDiagnosticMemoryAddress(uint address) {
             return address >= LOG_DIAGNOSTIC_START_ADDRESS && address < LOG_START_ADDRESS_PETREL;

@@ -80,10 +80,11 @@ public class ManifestRecordTests {
 
     [Fact]
     public void AddressBoundsClassifyPnfAndDiagnostic() {
-        Assert.False(ManifestRecord.IsPnfMemoryAddress(0x80000000));
-        Assert.True(ManifestRecord.IsPnfMemoryAddress(0x80000001));
-        Assert.False(ManifestRecord.IsDiagnosticMemoryAddress(0x80000001));
-        Assert.True(ManifestRecord.IsPnfMemoryAddress(0xB0000000));
+        Assert.False(ManifestRecord.IsPnfMemoryAddress(0x7FFFFFFF));
+        Assert.True(ManifestRecord.IsPnfMemoryAddress(0x80000000));
+        Assert.False(ManifestRecord.IsDiagnosticMemoryAddress(0x80000000));
+        Assert.True(ManifestRecord.IsPnfMemoryAddress(0xAFFFFFFF));
+        Assert.False(ManifestRecord.IsPnfMemoryAddress(0xB0000000));
         Assert.True(ManifestRecord.IsDiagnosticMemoryAddress(0xB0000000));
         Assert.False(ManifestRecord.IsPnfMemoryAddress(0xC0000000));
         Assert.False(ManifestRecord.IsDiagnosticMemoryAddress(0xC0000000));
