@@ -39,8 +39,8 @@ namespace ManifestRecordParsers {
                 AverageDepth = (double)ParsingUtil.ParseWord(manifestRecordBytes, MANIFEST_AVERAGE_DEPTH_OFFSET) / 10,
                 OpeningRecordAddress = ParsingUtil.ParseQuad(manifestRecordBytes, MANIFEST_OPENING_RECORD_ADDRESS_OFFSET),
                 ClosingRecordAddress = ParsingUtil.ParseQuad(manifestRecordBytes, MANIFEST_CLOSING_RECORD_ADDRESS_OFFSET),
-                UnitSystem = manifestRecordBytes[28],
-                Temperature = manifestRecordBytes[29],
+                UnitSystem = manifestRecordBytes[MANIFEST_UNIT_SYSTEM_OFFSET],
+                Temperature = manifestRecordBytes[MANIFEST_TEMPERATURE_OFFSET],
                 Version = 0
             };
         }

@@ -40,10 +40,10 @@ namespace ManifestRecordParsers {
                 AutoIncrementValue = ParsingUtil.ParseWord(manifestRecordBytes, MANIFEST_AUTO_INC_VALUE_OFFSET),
                 OpeningRecordAddress = ParsingUtil.ParseQuad(manifestRecordBytes, MANIFEST_OPENING_RECORD_ADDRESS_OFFSET),
                 ClosingRecordAddress = ParsingUtil.ParseQuad(manifestRecordBytes, MANIFEST_CLOSING_RECORD_ADDRESS_OFFSET),
-                UnitSystem = manifestRecordBytes[28],
-                Temperature = manifestRecordBytes[29],
-                Mode = manifestRecordBytes[30],
-                Version = manifestRecordBytes[31]
+                UnitSystem = manifestRecordBytes[MANIFEST_UNIT_SYSTEM_OFFSET],
+                Temperature = manifestRecordBytes[MANIFEST_TEMPERATURE_OFFSET],
+                Mode = manifestRecordBytes[MANIFEST_MODE_OFFSET],
+                Version = manifestRecordBytes[MANIFEST_VERSION_OFFSET]
             };
         }
     }
