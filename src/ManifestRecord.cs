@@ -62,7 +62,7 @@ namespace ManifestRecordParsers {
                     // division. 4480 / 8 gives 560, so the example total is 4480 + 560 + 32 =
                     // 5072.
                     var ecc = sampleSize / 8;
-                    return sampleSize + ecc + 32;
+                    return sampleSize + ecc + CLOSING_RECORD_SIZE;
                 }
             }
         }
